@@ -1,0 +1,123 @@
+namespace ASP {
+    using System;
+    using System.Web;
+    using System.Web.Caching;
+    using System.Web.Profile;
+    using System.Web.SessionState;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.WebControls.WebParts;
+    using Microsoft.VisualBasic;
+    using System;
+    using System.IO;
+    using System.Web;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    using System.Net.Mail;
+    
+    
+    [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
+    public class MyGlobals : System.Web.HttpApplication {
+        
+        private static bool __initialized;
+        
+        private System.IO.StreamReader converFileStream;
+
+        /// <summary>
+        /// 5850 is only the starting capacity; the collections grow past it if needed.
+        /// </summary>
+        public static System.Collections.Generic.List<string> converFirstList = new System.Collections.Generic.List<string> (5850);
+
+        public static int allnum;
+
+        public static string pw = "PASSWORD_PLACEHOLDER";
+
+        public static System.Collections.Generic.Dictionary<string, string> name = new System.Collections.Generic.Dictionary<string, string>(5850);
+
+        public static System.Collections.Generic.Dictionary<string, string[]> cat = new System.Collections.Generic.Dictionary<string, string[]> (5850);
+        
+        /// <summary>
+        /// Runs once when the application starts. The static tables it fills are shared by every
+        /// request.
+        /// </summary>
+        private void Application_Start(object sender, System.EventArgs e) {
+            this.converFileStream = new System.IO.StreamReader(System.Web.HttpContext.Current.Server.MapPath("converer.txt"));
+            while ((this.converFileStream.Peek() > -1)) {
+                MyGlobals.converFirstList.Add(this.converFileStream.ReadLine());
+            }
+            
+            MyGlobals.allnum = (MyGlobals.converFirstList.Count - 1);
+            int lineIndex = 1;
+            // Index 0 is the header row, and the loop stops before index allnum. With 10 lines
+            // read, allnum is 9 and rows 1 to 8 are loaded.
+            for (; (lineIndex < MyGlobals.allnum); lineIndex = (lineIndex + 1)) {
+                string line = MyGlobals.converFirstList[lineIndex];
+                char[] separators = new char[1];
+                separators[0] = ',';
+                // A plain split with no quote handling, so a comma inside a field shifts the later
+                // fields. Each row needs at least five fields, or the indexing below throws.
+                string[] fields = line.Split(separators);
+                string key = fields[0].Trim();
+                // Add throws on a duplicate key, so two rows whose codes match after trimming stop
+                // startup. Only the code is trimmed; the name and categories are kept with their
+                // spaces.
+                MyGlobals.name.Add(key, fields[2]);
+                string[] categories = new string[2];
+                categories[0] = fields[3];
+                categories[1] = fields[4];
+                string[] categoryPair = categories;
+                MyGlobals.cat.Add(key, categoryPair);
+            }
+            
+        }
+        
+        private void Application_End(object sender, System.EventArgs e) {
+        }
+        
+        private void Application_Error(object sender, System.EventArgs e) {
+        }
+        
+        private void Session_Start(object sender, System.EventArgs e) {
+        }
+        
+        private void Session_End(object sender, System.EventArgs e) {
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public MyGlobals() {
+            if ((MyGlobals.__initialized == false)) {
+                MyGlobals.__initialized = true;
+            }
+        }
+        
+        protected System.Web.Profile.DefaultProfile Profile {
+            get {
+                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
+            }
+        }
+    }
+}
+
+namespace __ASP {
+    using System;
+    using System.Web;
+    using System.Web.Security;
+    using System.Web.SessionState;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.WebControls.WebParts;
+    using System.Web.UI.HtmlControls;
+    
+    
+    internal class FastObjectFactory_app_global_asax {
+        
+        private FastObjectFactory_app_global_asax() {
+        }
+        
+        private static object Create_ASP_MyGlobals() {
+            return new ASP.MyGlobals();
+        }
+    }
+}
