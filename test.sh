@@ -60,6 +60,24 @@ check "product page shows the item and its seller's rank" product_page
 check "product page with no aid goes home" goes_to goods.aspx $site/default.aspx
 check "product page with an unknown aid goes home" goes_to "goods.aspx?aid=99" $site/default.aspx
 
+# The stand-in's click links: pid, then the item's detail URL or its seller's shop, URL-encoded.
+click="http://s.click.taobao.com/t?pid"
+check "buy link of an even id carries web.config's pid" goes_to "goodsurl.aspx?aid=10002" \
+  "$click=mm_10000000_0_0&url=http%3a%2f%2fitem.taobao.com%2fitem.htm%3fid%3d5200002"
+check "buy link of an odd id carries the fixed pid" goes_to "goodsurl.aspx?aid=10001" \
+  "$click=YOUR_PID&url=http%3a%2f%2fitem.taobao.com%2fitem.htm%3fid%3d5200001"
+check "shop link leads to the seller's shop" goes_to "shopurl.aspx?aid=10002" \
+  "$click=mm_10000000_0_0&url=http%3a%2f%2fshop1002.taobao.com%2f"
+check "buy link with no aid goes home" goes_to goodsurl.aspx $site/default.aspx
+check "shop link with no aid goes home" goes_to shopurl.aspx $site/default.aspx
+check "a broken id lands on the error page" goes_to "goodsurl.aspx?aid=abc" "$site/err.aspx?aspxerrorpath=/goodsurl.aspx"
+error_page() {
+  local page
+  page=$(curl -s -m 60 -L "$site/goodsurl.aspx?aid=abc")
+  grep -qF 'this page could not be shown' <<<"$page" && grep -qF '<a href="default.aspx">' <<<"$page"
+}
+check "the error page says so and links home" error_page
+
 # Last: with the stand-in stopped, the service fails.
 kill "$(cat .run/stubs.pid)"
 check "category list goes home when the service fails" goes_to "category.aspx?catid=16" $site/default.aspx

@@ -1,0 +1,4 @@
+<%@ Page Language="C#" Inherits="shopurl" %>
+<html>
+<body></body>
+</html>
