@@ -8,7 +8,7 @@ mkdir -p .run
 started=$!
 trap 'kill $started 2>/dev/null; wait $started' EXIT
 for i in $(seq 300); do
-  curl -s -o /dev/null -m 60 $site/ && break
+  curl -sf -o /dev/null -m 60 $site/ && break
   kill -0 $started 2>/dev/null || { cat .run/site.log; echo "0 passed, 1 failed"; exit 1; }
   sleep 1
 done
