@@ -31,8 +31,8 @@ home_menu() {
   local page
   page=$(get default.aspx)
   grep -qF '<form action="category.aspx" method="get"><input name="keyword"' <<<"$page" || return 1
-  # The rows of converer.txt between its header and its last line, which is left unread.
-  sed '1d;$d' site/converer.txt | while IFS=, read -r code _ name _; do
+  # Every row of converer.txt after its header.
+  sed '1d' site/converer.txt | while IFS=, read -r code _ name _; do
     grep -qF "<a href=\"category.aspx?catid=$code\">$name</a>" <<<"$page" || return 1
   done
 }

@@ -47,12 +47,13 @@ namespace ASP {
             while ((this.converFileStream.Peek() > -1)) {
                 MyGlobals.converFirstList.Add(this.converFileStream.ReadLine());
             }
+            this.converFileStream.Close();
             
             MyGlobals.allnum = (MyGlobals.converFirstList.Count - 1);
             int lineIndex = 1;
-            // Index 0 is the header row, and the loop stops before index allnum. With 10 lines
-            // read, allnum is 9 and rows 1 to 8 are loaded.
-            for (; (lineIndex < MyGlobals.allnum); lineIndex = (lineIndex + 1)) {
+            // Index 0 is the header row, and the loop runs to index allnum. With 10 lines read,
+            // allnum is 9 and rows 1 to 9 are loaded.
+            for (; (lineIndex <= MyGlobals.allnum); lineIndex = (lineIndex + 1)) {
                 string line = MyGlobals.converFirstList[lineIndex];
                 char[] separators = new char[1];
                 separators[0] = ',';

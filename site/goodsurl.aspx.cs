@@ -63,6 +63,7 @@ public partial class goodsurl: System.Web.UI.Page, System.Web.SessionState.IRequ
                 HttpWebResponse rep = (HttpWebResponse)wReq.GetResponse();
                 StreamReader reader = new StreamReader(rep.GetResponseStream(), Encoding.GetEncoding("GBK"));
                 string result = reader.ReadToEnd();
+                rep.Close();
 
                 XmlDocument aXmlDocument = new XmlDocument();
                 // With no resolver, external DTDs and entities are not fetched.

@@ -41,6 +41,7 @@ public partial class shopurl : System.Web.UI.Page
                 HttpWebResponse res = (HttpWebResponse)request.GetResponse();       //获取修改请求返回的对象
                 StreamReader reader = new StreamReader(res.GetResponseStream(), Encoding.GetEncoding("GBK"));
                 String content = reader.ReadToEnd();        //读取返回内容
+                res.Close();
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(content);
                 // Takes the first child's text of the document's second top-level node.
