@@ -10,11 +10,7 @@ namespace ASP {
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using Microsoft.VisualBasic;
-    using System;
     using System.IO;
-    using System.Web;
-    using System.Web.UI;
-    using System.Web.UI.WebControls;
     using System.Net.Mail;
     
     
