@@ -19,14 +19,14 @@ namespace ASP {
         
         private static bool __initialized;
         
-        private System.IO.StreamReader converFileStream;
+        private System.IO.StreamReader converReader;
 
         /// <summary>
         /// 5850 is only the starting capacity; the collections grow past it if needed.
         /// </summary>
-        public static System.Collections.Generic.List<string> converFirstList = new System.Collections.Generic.List<string> (5850);
+        public static System.Collections.Generic.List<string> converLines = new System.Collections.Generic.List<string> (5850);
 
-        public static int allnum;
+        public static int lastLineIndex;
 
         public static string pw = "PASSWORD_PLACEHOLDER";
 
@@ -39,23 +39,20 @@ namespace ASP {
         /// request.
         /// </summary>
         private void Application_Start(object sender, System.EventArgs e) {
-            this.converFileStream = new System.IO.StreamReader(System.Web.HttpContext.Current.Server.MapPath("converer.txt"));
-            while ((this.converFileStream.Peek() > -1)) {
-                MyGlobals.converFirstList.Add(this.converFileStream.ReadLine());
+            this.converReader = new System.IO.StreamReader(System.Web.HttpContext.Current.Server.MapPath("converer.txt"));
+            while ((this.converReader.Peek() > -1)) {
+                MyGlobals.converLines.Add(this.converReader.ReadLine());
             }
-            this.converFileStream.Close();
+            this.converReader.Close();
             
-            MyGlobals.allnum = (MyGlobals.converFirstList.Count - 1);
-            int lineIndex = 1;
-            // Index 0 is the header row, and the loop runs to index allnum. With 10 lines read,
-            // allnum is 9 and rows 1 to 9 are loaded.
-            for (; (lineIndex <= MyGlobals.allnum); lineIndex = (lineIndex + 1)) {
-                string line = MyGlobals.converFirstList[lineIndex];
-                char[] separators = new char[1];
-                separators[0] = ',';
+            MyGlobals.lastLineIndex = (MyGlobals.converLines.Count - 1);
+            // Index 0 is the header row, and the loop runs to index lastLineIndex. With 10 lines read,
+            // lastLineIndex is 9 and rows 1 to 9 are loaded.
+            for (int lineIndex = 1; lineIndex <= MyGlobals.lastLineIndex; lineIndex++) {
+                string line = MyGlobals.converLines[lineIndex];
                 // A plain split with no quote handling, so a comma inside a field shifts the later
                 // fields. Each row needs at least five fields, or the indexing below throws.
-                string[] fields = line.Split(separators);
+                string[] fields = line.Split(',');
                 string key = fields[0].Trim();
                 // Add throws on a duplicate key, so two rows whose codes match after trimming stop
                 // startup. Only the code is trimmed; the name and categories are kept with their
@@ -64,8 +61,7 @@ namespace ASP {
                 string[] categories = new string[2];
                 categories[0] = fields[3];
                 categories[1] = fields[4];
-                string[] categoryPair = categories;
-                MyGlobals.cat.Add(key, categoryPair);
+                MyGlobals.cat.Add(key, categories);
             }
             
         }
