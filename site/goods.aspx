@@ -7,7 +7,7 @@
 <p>Price: <%= price %></p>
 <p>Category: <%= catname %></p>
 <p><%= desc %></p>
-<p>Seller: <%= nick %>, rank <%= dj.Value %> <img src="<%= hg.Value %>" alt="" /></p>
+<p>Seller: <%= nick %>, rank <%= rank.Value %> <img src="<%= rankImage.Value %>" alt="" /></p>
 <p>Sales: <%= totalaction %>, updated <%= updatetime %></p>
 <p><a href="goodsurl.aspx?aid=<%= aid %>">Buy</a> <a href="shopurl.aspx?aid=<%= aid %>">Shop</a></p>
 </body>

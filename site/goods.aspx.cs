@@ -24,17 +24,17 @@ public partial class goods : System.Web.UI.Page
     public string title;
     public string contact;
     public string nick;
-    public string durl;
-    public string c;//html代码
+    public string shopDetailUrl;
+    public string shopHtml;//html代码
     public long memberid;
     public long catid;
     public long totalaction;
     public long orimemberid;
 
-    public MatchCollection xy;
-    public MatchCollection xyimg;
-    public Match dj;
-    public Match hg;
+    public MatchCollection rankMatches;
+    public MatchCollection rankImageMatches;
+    public Match rank;
+    public Match rankImage;
     
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -101,23 +101,23 @@ public partial class goods : System.Web.UI.Page
         // Takes the GBK bytes of the contact text and reads them again as UTF-8.
         nick=Encoding.GetEncoding("UTF-8").GetString(Encoding.GetEncoding("GBK").GetBytes(contact));
         orimemberid=Convert.ToInt64(resultNode.ChildNodes[18].InnerText);
-        durl="http://store.taobao.com/shop/cps_shop_detail.htm?userid="+orimemberid;    
+        shopDetailUrl="http://store.taobao.com/shop/cps_shop_detail.htm?userid="+orimemberid;    
         } catch (Exception) {
             Response.Redirect("default.aspx");
         }
 
         i=0;
-        // If every attempt fails, c keeps its null default, so Matches throws and the visitor is
-        // sent home.
+        // If every attempt fails, shopHtml keeps its null default, so Matches throws and the visitor
+        // is sent home.
         while(i<3){
             try {
-                Uri uriShop = new Uri(durl);
+                Uri uriShop = new Uri(shopDetailUrl);
                 HttpWebRequest webRequestShop = (HttpWebRequest)HttpWebRequest.Create(uriShop);
                 webRequestShop.Method = "GET";
                 HttpWebResponse webResponseShop = (HttpWebResponse)webRequestShop.GetResponse();
                 StreamReader sr = new StreamReader(webResponseShop.GetResponseStream(), System.Text.Encoding.GetEncoding("GBK"));
-                c= sr.ReadToEnd();
-                c=c.Trim();
+                shopHtml= sr.ReadToEnd();
+                shopHtml=shopHtml.Trim();
                 webResponseShop.Close();                
             } catch (Exception) {
                 Thread.Sleep(120);
@@ -130,13 +130,13 @@ public partial class goods : System.Web.UI.Page
         {   
         Regex reg = new Regex("=getRank\\((\\d*)");
         Regex regimg = new Regex("http:\\/\\/pics\\.taobaocdn\\.com\\/newrank\\/(.*)gif");        
-        xy = reg.Matches(c);
-        xyimg = regimg.Matches(c);
+        rankMatches = reg.Matches(shopHtml);
+        rankImageMatches = regimg.Matches(shopHtml);
 
-        // "=getRank(12" gives "12". The pattern also matches "=getRank(" with no digits; then dj
+        // "=getRank(12" gives "12". The pattern also matches "=getRank(" with no digits; then rank
         // does not succeed and no exception is raised.
-        dj = new Regex(@"\d+").Match(xy[0].Value);
-        hg=xyimg[0];
+        rank = new Regex(@"\d+").Match(rankMatches[0].Value);
+        rankImage=rankImageMatches[0];
         } catch (Exception) {
             Response.Redirect("default.aspx");
         }
