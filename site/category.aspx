@@ -6,6 +6,6 @@
 <asp:Repeater ID="repeater1" runat="server"><ItemTemplate>
 <p><a href="goods.aspx?aid=<%# XPath("serviceid") %>"><%# XPath("title") %></a> <%# XPath("price") %></p>
 </ItemTemplate></asp:Repeater>
-<a href="category.aspx?catid=<%= catid %><%= no1keyword %><%= no1mid %><%= no1sr %>&page=<%= page1 + 1 %>">Next page</a>
+<a href="category.aspx?catid=<%= catid %><%= keywordParam %><%= midParam %><%= srParam %>&page=<%= page1 + 1 %>">Next page</a>
 </body>
 </html>

@@ -19,11 +19,11 @@ public partial class category : System.Web.UI.Page
     public int sr;
     public int page1;
     public int fpage;
-    public string no1keyword = "";
-    public string no1mid = "";
-    public string no1sr = "";
-    public string no1str = "";
-    public string no1page = "";
+    public string keywordParam = "";
+    public string midParam = "";
+    public string srParam = "";
+    public string strParam = "";
+    public string pageParam = "";
     public XmlNode currentResult;
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -34,17 +34,17 @@ public partial class category : System.Web.UI.Page
         sr = (Request["sr"] == null) ? 9 : Convert.ToInt32(Request["sr"]);
         page1 = (Request["page"] == null) ? 0 : Convert.ToInt32(Request["page"]);
         // These fragments stay empty when the parameter is absent from the request.
-        no1keyword = (Request["keyword"] == null) ? "" : "&keyword=" + HttpUtility.UrlEncode(keyword, Request.ContentEncoding) + "";
-        no1mid = (Request["mid"] == null) ? "" : "&mid=" + mid + "";
-        no1sr = (Request["sr"] == null) ? "" : "&sr=" + sr + "";
-        no1page = (Request["page"] == null) ? "" : "&page=" + page1 + "";
+        keywordParam = (Request["keyword"] == null) ? "" : "&keyword=" + HttpUtility.UrlEncode(keyword, Request.ContentEncoding) + "";
+        midParam = (Request["mid"] == null) ? "" : "&mid=" + mid + "";
+        srParam = (Request["sr"] == null) ? "" : "&sr=" + sr + "";
+        pageParam = (Request["page"] == null) ? "" : "&page=" + page1 + "";
         // Row offset for the service, matching rowcount=20. For example, page 3 starts at row 60.
         fpage = page1 * 20;
-        int mm = 0;
+        int attempt = 0;
         string str = "";
         // Up to three attempts with a 120 ms pause after each failure. If all three fail, str
         // stays empty, LoadXml throws, and the visitor is redirected.
-        while (mm < 3)
+        while (attempt < 3)
         {
             try
             {
@@ -62,7 +62,7 @@ public partial class category : System.Web.UI.Page
             catch (Exception)
             {
                 System.Threading.Thread.Sleep(120);
-                mm++;
+                attempt++;
             }
         }
         try{
